@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// One per lane on the player object; spawns a car in its lane, distance units ahead, each time the
+/// player's z passes a multiple of duration minus range.
+/// </summary>
+public class SingleLineTraffic : MonoBehaviour
+{
+    public enum Line { Leftline, Centerline, Rightline, RightMostLine }
+    public int duration = 10;
+    public int distance = 100;
+    public GameObject[] trafficcarobj;
+    public float speed;
+    public Line CurrentLine;
+    public bool reverse;
+    private float zpoistion;
+    private float xposition;
+    bool cangenerate = true;
+    private int range;
+    void Start()
+    {
+
+        range = 0;
+        switch ((int)transform.GetComponent<PlayerControll>().noOfLanes)
+        {
+            case 0:
+                // These lane x values match the lane centres that PlayerControll steers to.
+                xposition = (int)CurrentLine == 0 ? -3 : 3;
+                break;
+            case 1:
+                xposition = (int)CurrentLine == 0 ? -4 : ((CurrentLine == Line.Centerline) ? 0 : 4);
+                break;
+            case 2:
+                xposition = (int)CurrentLine == 0 ? - 5.5f : (CurrentLine == Line.Centerline) ? - 2 : (CurrentLine == Line.Rightline) ? 2 : 5.5f;
+                break;
+
+        }
+    }
+    void Update()
+    {
+
+        if (!(gamemanager.gamefailed || gamemanager.gamefinished || gamemanager.gamepaused))
+        {
+            zpoistion = transform.position.z;
+            // Fires while z modulo the interval is under 3; cangenerate blocks repeats inside that
+            // window and is re-armed once the remainder passes 3.
+            if ((zpoistion % (duration - range) < 3) && cangenerate )
+            {
+                cangenerate = false;
+                // The int Range returns 0 while its max is 0, so range stays 0 for the first 50 s;
+                // at 120 s it is 0 or 10, shortening the interval by up to 10.
+                range = UnityEngine.Random.Range(0, (int)(Time.timeSinceLevelLoad / 50)) * 10;
+                int ran = UnityEngine.Random.Range(0, trafficcarobj.Length);
+                Vector3 position = new Vector3(xposition, .1f, PlayerControll.currentWaypoint + distance);
+                GameObject traffic = Instantiate(trafficcarobj[ran], position, Quaternion.identity) as GameObject;
+                traffic.GetComponent<AlwaysForward>().targetx = xposition;
+                if (reverse)
+                {
+                    traffic.GetComponent<AlwaysForward>().reverse = true;
+                }
+                else
+                {
+                    traffic.GetComponent<AlwaysForward>().reverse = false;
+                }
+                traffic.GetComponent<AlwaysForward>().Speed = speed;
+            }
+            if ((zpoistion % (duration - range) > 3))
+            {
+                cangenerate = true;
+            }
+        }
+    }
+}
