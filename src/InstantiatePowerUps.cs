@@ -155,7 +155,6 @@ public class InstantiatePowerUps : MonoBehaviour
                         break;
                 }
                 Vector3 position = new Vector3(tragetx, 1, PlayerControll.currentWaypoint + randomobstacle);
-                turboTime = Time.timeSinceLevelLoad + turboDutation;
                 Transform instance = Instantiate(truckPower[0], position, Quaternion.identity) as Transform;
                 instance.GetComponent<AlwaysForward>().targetx = tragetx;
                 instance.GetComponent<AlwaysForward>().Speed = 65;

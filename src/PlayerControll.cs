@@ -136,7 +136,7 @@ public class PlayerControll : MonoBehaviour
                 targetx = (targetx == 0) ? -4 : 0;
                 break;
             case 2:
-                targetx = (targetx == 5.5f) ? 2 : (targetx == -2) ? -5.5f : -2;
+                targetx = (targetx == 5.5f) ? 2 : (targetx <= -2) ? -5.5f : -2;
                 break;
         }
         left = true;
@@ -160,7 +160,7 @@ public class PlayerControll : MonoBehaviour
                 }
                 else
                 {
-                    targetx = (targetx == 2) ? 5.5f : 2;
+                    targetx = (targetx >= 2) ? 5.5f : 2;
                 }
                 break;
         }

@@ -19,9 +19,9 @@ public class TextureShifter : MonoBehaviour
 
     void Update()
     {
-        // speed is fixed at 100, so currentShift is the same every frame: shift (1,0) with dt 1
-        // gives (100,0), and with dt 3 gives 33.33 when smooth or 33 otherwise.
-        float speed = 100;
+        // speed runs on with the time since the level loaded: smooth, the offset moves on by shift
+        // every dt seconds; not smooth, it steps by shift once every dt seconds.
+        float speed = Time.timeSinceLevelLoad;
 
         Vector2 currentShift = Vector2.zero;
         Vector2 currentOffset = materialToShift.mainTextureScale;
