@@ -101,7 +101,7 @@ public static class Program
                 object value = Convert.ChangeType(parts[1], field.FieldType, CultureInfo.InvariantCulture);
                 return () => { field.SetValue(null, value); Engine.Frame(); };
             }
-            catch (FormatException)
+            catch (SystemException)
             {
             }
         }
@@ -208,7 +208,7 @@ public class Menu
     /// <summary>
     /// The picture shown, with "<" and ">" for the arrows that show.
     /// </summary>
-    static string Pictures(GameObject[] pictures, GameObject left, GameObject right)
+    public static string Pictures(GameObject[] pictures, GameObject left, GameObject right)
     {
         return (left.activeSelf ? "<" : "") + string.Join(",", pictures.Where(p => p.activeSelf).Select(p => Array.IndexOf(pictures, p))) + (right.activeSelf ? ">" : "");
     }
@@ -259,12 +259,11 @@ public class Game
             Engine.Prefab(track);
         }
         powerUps = player.GetComponent<InstantiatePowerUps>();
-        Transform[] pickups = Pickups.Select(name => Program.Prefab(name, typeof(powerUpsScript)).transform).ToArray();
-        foreach (Transform pickup in pickups)
+        Transform[] pickups = Pickups.Select(name => Program.Prefab(name, name == "Truck" ? typeof(AlwaysForward) : typeof(powerUpsScript)).transform).ToArray();
+        foreach (powerUpsScript pickup in pickups.Select(p => p.GetComponent<powerUpsScript>()).Where(p => p != null))
         {
-            pickup.GetComponent<powerUpsScript>().enabled = false;
+            pickup.enabled = false;
         }
-        pickups[5].gameObject.AddComponent<AlwaysForward>();
         powerUps.magnet = pickups[0];
         powerUps.turbo = pickups[1];
         powerUps.shield = pickups[2];

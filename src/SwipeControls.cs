@@ -9,7 +9,7 @@ public enum SwipeDirection { None, Left, Right }
 public class SwipeControls : MonoBehaviour
 {
     // A drag shorter than this, in pixels, is a tap rather than a swipe.
-    public float minSwipeLength = 50;
+    private const float minSwipeLength = 50;
     private bool pressed;
     private Vector3 start;
     private SwipeDirection direction = SwipeDirection.None;
