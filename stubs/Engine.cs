@@ -154,7 +154,7 @@ namespace UnityEngine
 
         static bool Overlap(Collider a, Collider b)
         {
-            Vector3 gap = a.transform.position + a.center - b.transform.position - b.center;
+            Vector3 gap = a.transform.position - b.transform.position;
             return Math.Abs(gap.x) * 2 < a.size.x + b.size.x && Math.Abs(gap.y) * 2 < a.size.y + b.size.y && Math.Abs(gap.z) * 2 < a.size.z + b.size.z;
         }
 

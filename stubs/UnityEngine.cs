@@ -498,12 +498,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A box of size about center, on the object's position.
+    /// A box of size about the object's position.
     /// </summary>
     public class Collider : Component
     {
         public bool isTrigger;
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
     }
 
