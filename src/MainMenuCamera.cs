@@ -37,8 +37,9 @@ public class MainMenuCamera : MonoBehaviour
                 transform.position = new Vector3(Mathf.Lerp(-347.5f, transform.position.x, .95f), transform.position.y, transform.position.z);
                 break;
         }
-        // Needs at least five children; child i belongs to page i.
-        for (int i = 0; i < 5; i++)
+        // Needs at least six children, one for each page the switch handles; child i belongs to
+        // page i.
+        for (int i = 0; i < 6; i++)
         {
             if (i == scroller.GetComponent<ScrollSnap>().CurrentPage())
             {

@@ -68,8 +68,8 @@ public class PlayerControll : MonoBehaviour
             {
                 if (Input.GetMouseButton(0))
                 {
-                    // i latches after one press so a held button moves only one lane; mouse-up
-                    // clears it. The right half of the screen steers right.
+                    // i latches after one press so a held button moves only one lane; any step
+                    // with the button up clears it. The right half of the screen steers right.
                     if (Input.mousePosition.x >= Screen.width / 2 && (i == 0))
                     {
                         MoveRight();
@@ -81,7 +81,7 @@ public class PlayerControll : MonoBehaviour
                         i = 1;
                     }
                 }
-                if (Input.GetMouseButtonUp(0))
+                if (!Input.GetMouseButton(0))
                 {
                     i = 0;
                 }

@@ -373,6 +373,11 @@ namespace UnityEngine
         {
             return Math.Abs(f);
         }
+
+        public static int Min(int a, int b)
+        {
+            return Math.Min(a, b);
+        }
     }
 
     public static class Time

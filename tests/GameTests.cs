@@ -65,15 +65,20 @@ public class GameTests
     }
 
     [Fact]
-    public void HeldPressMovesOneLane()
+    public void HeldPressMovesOneLaneAndAReleaseWithNoPhysicsStepFreesIt()
     {
         Game game = Play(2);
         Input.held = true;
         Input.mousePosition = new Vector3(600, 0, 0);
         Engine.Frames(50);
+        Time.timeScale = 0;
         Input.held = false;
+        Engine.Frame();
+        Time.timeScale = 1;
         Engine.Frames(150);
         Assert.Equal(2, game.car.transform.position.x, 0.05f);
+        Run("click:100 150");
+        Assert.Equal(-2, game.car.transform.position.x, 0.05f);
     }
 
     [Fact]
@@ -149,6 +154,16 @@ public class GameTests
         float[] before = cars.Select(c => c.transform.position.z).ToArray();
         Engine.Frames(10);
         Assert.All(cars.Zip(before), c => Assert.Equal(c.First.reverse, c.First.transform.position.z < c.Second));
+    }
+
+    [Fact]
+    public void TrafficKeepsComingAtTheDefaultDurationPast100Seconds()
+    {
+        Game game = Play(0);
+        game.car.GetComponent<SingleLineTraffic>().duration = 10;
+        Engine.Frames(5200);
+        float newest = Object.FindObjectsOfType<AlwaysForward>().Where(c => c.targetx == -3).Max(c => c.transform.position.z);
+        Assert.InRange(newest - game.car.transform.position.z, 90, 100);
     }
 
     [Theory]
