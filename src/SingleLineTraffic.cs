@@ -49,7 +49,8 @@ public class SingleLineTraffic : MonoBehaviour
                 cangenerate = false;
                 // The int Range returns 0 while its max is 0, so range stays 0 for the first 50 s;
                 // at 120 s it is 0 or 10, shortening the interval by up to 10. Its max is held to
-                // duration / 10, so range stays below duration and the interval never reaches 0.
+                // duration / 10, so range stays below duration (always 0 at the default 10) and
+                // the interval never reaches 0.
                 range = UnityEngine.Random.Range(0, Mathf.Min((int)(Time.timeSinceLevelLoad / 50), duration / 10)) * 10;
                 int ran = UnityEngine.Random.Range(0, trafficcarobj.Length);
                 Vector3 position = new Vector3(xposition, .1f, PlayerControll.currentWaypoint + distance);
