@@ -25,13 +25,13 @@ public class SingleLineTraffic : MonoBehaviour
         {
             case 0:
                 // These lane x values match the lane centres that PlayerControll steers to.
-                xposition = (int)CurrentLine == 0 ? -3 : 3;
+                xposition = CurrentLine == Line.Leftline ? -3 : 3;
                 break;
             case 1:
-                xposition = (int)CurrentLine == 0 ? -4 : ((CurrentLine == Line.Centerline) ? 0 : 4);
+                xposition = CurrentLine == Line.Leftline ? -4 : ((CurrentLine == Line.Centerline) ? 0 : 4);
                 break;
             case 2:
-                xposition = (int)CurrentLine == 0 ? - 5.5f : (CurrentLine == Line.Centerline) ? - 2 : (CurrentLine == Line.Rightline) ? 2 : 5.5f;
+                xposition = CurrentLine == Line.Leftline ? - 5.5f : (CurrentLine == Line.Centerline) ? - 2 : (CurrentLine == Line.Rightline) ? 2 : 5.5f;
                 break;
 
         }
