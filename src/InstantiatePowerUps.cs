@@ -180,7 +180,7 @@ public class InstantiatePowerUps : MonoBehaviour
                 }
                 Vector3 position = new Vector3(tragetx, 1, PlayerControll.currentWaypoint + randomobstacle);
                 bonusTimeTime = Time.timeSinceLevelLoad + bonusTimeDuration;
-                Transform instance = Instantiate(bonusTime, position, Quaternion.identity) as Transform;
+                Instantiate(bonusTime, position, Quaternion.identity);
 
             }
         }
