@@ -106,15 +106,14 @@ public class PlayerControll : MonoBehaviour
         }
         // The car turns to face a point 20 ahead in the target lane, so moving forward drifts it
         // into the lane rather than snapping.
-        Vector3 lookat2 = new Vector3(targetx, 0, currentWaypoint + 20);
         transform.Translate(Vector3.forward * speed * Time.deltaTime);
-        lookat.position = lookat2;
-        transform.LookAt(lookat.transform);
+        lookat.position = new Vector3(targetx, 0, currentWaypoint + 20);
+        transform.LookAt(lookat);
         if (!gamemanager.gamefailed)
         {
             // The camera eases toward the lane at deltaTime rate and toward the follow distance
             // three times faster; it stops following after failure.
-            followcamera.transform.position = new Vector3(Mathf.Lerp(followcamera.transform.position.x, targetx, Time.deltaTime), followcamera.transform.position.y, Mathf.Lerp(followcamera.transform.position.z, transform.position.z - cameradistance, Time.deltaTime * 3));
+            followcamera.position = new Vector3(Mathf.Lerp(followcamera.position.x, targetx, Time.deltaTime), followcamera.position.y, Mathf.Lerp(followcamera.position.z, transform.position.z - cameradistance, Time.deltaTime * 3));
         }
         PlayerPrefs.SetInt("Skid", 0);
     }
