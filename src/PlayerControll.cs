@@ -19,7 +19,7 @@ public class PlayerControll : MonoBehaviour
     public Transform lookat;
     public Transform[] particle;
     public Transform followcamera;
-    private int i;
+    private int pressLatch;
     private bool left, right;
     private float time;
     void Start()
@@ -68,22 +68,22 @@ public class PlayerControll : MonoBehaviour
             {
                 if (Input.GetMouseButton(0))
                 {
-                    // i latches after one press so a held button moves only one lane; any step
-                    // with the button up clears it. The right half of the screen steers right.
-                    if (Input.mousePosition.x >= Screen.width / 2 && (i == 0))
+                    // pressLatch is set by one press so a held button moves only one lane; any
+                    // step with the button up clears it. The right half of the screen steers right.
+                    if (Input.mousePosition.x >= Screen.width / 2 && (pressLatch == 0))
                     {
                         MoveRight();
-                        i = 1;
+                        pressLatch = 1;
                     }
-                    if (Input.mousePosition.x < Screen.width / 2 && (i == 0))
+                    if (Input.mousePosition.x < Screen.width / 2 && (pressLatch == 0))
                     {
                         MoveLeft();
-                        i = 1;
+                        pressLatch = 1;
                     }
                 }
                 if (!Input.GetMouseButton(0))
                 {
-                    i = 0;
+                    pressLatch = 0;
                 }
             }
         }
