@@ -19,26 +19,25 @@ public class TextureShifter : MonoBehaviour
 
     void Update()
     {
-        // speed runs on with the time since the level loaded: smooth, the offset moves on by shift
-        // every dt seconds; not smooth, it steps by shift once every dt seconds.
-        float speed = Time.timeSinceLevelLoad;
+        // Smooth, the offset moves on by shift every dt seconds since the level loaded; not smooth,
+        // it steps by shift once every dt seconds.
+        float elapsed = Time.timeSinceLevelLoad;
 
         Vector2 currentShift = Vector2.zero;
-        Vector2 currentOffset = materialToShift.mainTextureScale;
+        Vector2 currentScale = materialToShift.mainTextureScale;
 
         if (smooth)
         {
-            currentShift = shift * (speed / dt);
+            currentShift = shift * (elapsed / dt);
         }
         else
         {
-            int smoothIterations = Mathf.FloorToInt(speed / dt);
+            int smoothIterations = Mathf.FloorToInt(elapsed / dt);
             currentShift = shift * smoothIterations;
         }
 
-        // currentOffset holds the texture scale; an axis is offset only when its scale is
-        // positive.
-        materialToShift.mainTextureOffset = new Vector2(currentOffset.x > 0 ? SBSMath.Frac(currentShift.x) : 0, currentOffset.y > 0 ? SBSMath.Frac(currentShift.y) : 0);
+        // An axis is offset only when its texture scale is positive.
+        materialToShift.mainTextureOffset = new Vector2(currentScale.x > 0 ? SBSMath.Frac(currentShift.x) : 0, currentScale.y > 0 ? SBSMath.Frac(currentShift.y) : 0);
 
     }
 }
