@@ -21,9 +21,9 @@ public class InstnatiatePath : MonoBehaviour
         // Lane count decides which traffic lines run and in which direction. Resources.Load
         // returns the shared material asset, so each texture swap applies to every road section
         // that uses that material.
-        switch ((int)transform.GetComponent<PlayerControll>().noOfLanes)
+        switch (transform.GetComponent<PlayerControll>().noOfLanes)
         {
-            case 0:
+            case PlayerControll.NoOfLane.twoLane:
                 line[0].enabled = true;line[1].enabled = true;line[2].enabled = false;line[3].enabled = false;
                 if (twoWay)
                 {
@@ -42,7 +42,7 @@ public class InstnatiatePath : MonoBehaviour
                     Resources.Load<Material>("Material/snow road texture").mainTexture = Resources.Load("RoadTexture/snow road texture 2") as Texture;
                 }
                 break;
-            case 1:
+            case PlayerControll.NoOfLane.threeLane:
                 line[0].enabled = true; line[1].enabled = true; line[2].enabled = true; line[3].enabled = false;
                 if (twoWay)
                 {
@@ -59,7 +59,7 @@ public class InstnatiatePath : MonoBehaviour
                     Resources.Load<Material>("Material/snow road texture").mainTexture = Resources.Load("RoadTexture/snow road texture 3") as Texture;
                 }
                 break;
-            case 2:
+            case PlayerControll.NoOfLane.FourLane:
                 line[0].enabled = true; line[1].enabled = true; line[2].enabled = true; line[3].enabled = true;
                 if (twoWay)
                 {

@@ -5,8 +5,8 @@ public class PlayerControll : MonoBehaviour
     GameObject way;
     SwipeControls swpc;
     /// <summary>
-    /// Other scripts cast this to int and switch on 0, 1 and 2, so the member order must stay as it
-    /// is.
+    /// PlayerPrefs "NoOfLanes" and InstantiatePowerUps hold this as 0, 1 or 2, so the member order
+    /// must stay as it is.
     /// </summary>
     public enum NoOfLane { twoLane, threeLane, FourLane };
     public NoOfLane noOfLanes;
@@ -125,16 +125,16 @@ public class PlayerControll : MonoBehaviour
     /// </summary>
     public void MoveLeft()
     {
-        switch ((int)noOfLanes)
+        switch (noOfLanes)
         {
-            case 0:
+            case NoOfLane.twoLane:
                 targetx = -3;
                 break;
-            case 1:
+            case NoOfLane.threeLane:
                 if(targetx >= 0)
                 targetx = (targetx == 0) ? -4 : 0;
                 break;
-            case 2:
+            case NoOfLane.FourLane:
                 targetx = (targetx == 5.5f) ? 2 : (targetx <= -2) ? -5.5f : -2;
                 break;
         }
@@ -143,16 +143,16 @@ public class PlayerControll : MonoBehaviour
     }
     public void MoveRight()
     {
-        switch ((int)noOfLanes)
+        switch (noOfLanes)
         {
-            case 0:
+            case NoOfLane.twoLane:
                 targetx = 3;
                 break;
-            case 1:
+            case NoOfLane.threeLane:
                 if (targetx <= 0)
                     targetx = (targetx == 0) ? 4 : 0;
                 break;
-            case 2:
+            case NoOfLane.FourLane:
                 if (targetx == -5.5f)
                 {
                     targetx = -2;

@@ -21,16 +21,16 @@ public class SingleLineTraffic : MonoBehaviour
     {
 
         range = 0;
-        switch ((int)transform.GetComponent<PlayerControll>().noOfLanes)
+        switch (transform.GetComponent<PlayerControll>().noOfLanes)
         {
-            case 0:
+            case PlayerControll.NoOfLane.twoLane:
                 // These lane x values match the lane centres that PlayerControll steers to.
                 xposition = CurrentLine == Line.Leftline ? -3 : 3;
                 break;
-            case 1:
+            case PlayerControll.NoOfLane.threeLane:
                 xposition = CurrentLine == Line.Leftline ? -4 : ((CurrentLine == Line.Centerline) ? 0 : 4);
                 break;
-            case 2:
+            case PlayerControll.NoOfLane.FourLane:
                 xposition = CurrentLine == Line.Leftline ? - 5.5f : (CurrentLine == Line.Centerline) ? - 2 : (CurrentLine == Line.Rightline) ? 2 : 5.5f;
                 break;
 
